@@ -215,7 +215,7 @@ namespace Focus_Writer
             if (result.ToString() == "OK")
             {
                 FileStream FluxoST = new FileStream(SaveFile.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                StreamWriter Escrever = new StreamWriter(FluxoST,System.Text.Encoding.ASCII);
+                StreamWriter Escrever = new StreamWriter(FluxoST,System.Text.Encoding.UTF8);
                 Escrever.Write(this.Texto.Text);
                 Escrever.Flush();
                 Escrever.Close();
