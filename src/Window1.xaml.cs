@@ -46,7 +46,6 @@ namespace Focus_Writer
                 int indice1;
                 int indice2;
                 string textodividido;
-                string returnvalue;
                 try
                 {
                     configfile = new StreamReader(new FileStream(configpath, FileMode.OpenOrCreate, FileAccess.ReadWrite));
@@ -55,8 +54,7 @@ namespace Focus_Writer
                     indice2 = conteudo.IndexOf("</" + propriedade + ">");
                     textodividido = conteudo.Substring(indice1 + 2 + propriedade.Length, indice2 - (indice1 + 2 + propriedade.Length));
                     configfile.Close();
-                    returnvalue = textodividido;
-                    return returnvalue;
+                    return textodividido;
                 }
                 catch (Exception e)
                 {
