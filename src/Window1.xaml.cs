@@ -138,7 +138,7 @@ namespace Focus_Writer
                 textodividido = conteudo.Substring(indice1 + 2 + propriedade.Length, indice2 - (indice1 + 2 + propriedade.Length));
                 configfile.Close();
 
-                StreamWriter configfile22;
+                StreamWriter configfilenovo;
                 string textonovo = conteudo;
 
                 if (valor == "false")
@@ -158,10 +158,10 @@ namespace Focus_Writer
                 {
                     MessageBox.Show("Valor inválido.");
                 }
-                configfile22 = new StreamWriter(new FileStream(configpath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
-                configfile22.Write(textonovo);
-                configfile22.Flush();
-                configfile22.Close(); 
+                configfilenovo = new StreamWriter(new FileStream(configpath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
+                configfilenovo.Write(textonovo);
+                configfilenovo.Flush();
+                configfilenovo.Close(); 
 
             }
             catch (Exception)
