@@ -231,8 +231,7 @@ namespace Focus_Writer
             if (result.ToString() == "OK")
             {
                 StreamReader Ler = new StreamReader(OpenFile.FileName);
-                string texto = Ler.ReadToEnd();
-                this.Texto.Text = (texto);
+                this.Texto.Text = Ler.ReadToEnd();
                 Ler.Close();
             }
         }
