@@ -36,8 +36,7 @@ namespace Focus_Writer
         {
             if (!File.Exists(configpath))
             {
-                string razao = "ficheironaoexiste";
-                return resetConfig(razao,null,configpath);
+                return resetConfig("ficheironaoexiste",null,configpath);
             }
             else
             {
@@ -58,8 +57,7 @@ namespace Focus_Writer
                 }
                 catch (Exception e)
                 {
-                    string razao = "excepcao";
-                    return resetConfig(razao, e, configpath);
+                    return resetConfig("excepcao", e, configpath);
                 }
             }
         }
